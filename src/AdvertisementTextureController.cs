@@ -1,0 +1,29 @@
+using UnityEngine;
+using System.Collections;
+
+[AddComponentMenu("Nimbus Games/AdvertTexture")]
+public class AdvertisementTextureController : MonoBehaviour {
+
+	public int advertisementID;
+	public int interval;
+
+	public void Start () {
+		StartCoroutine(DownloadTexture());
+	}
+
+	public IEnumerator DownloadTexture () {
+		WWWForm f = new WWWForm();
+		f.AddField("advertisementID", advertisementID);
+		WWW w = new WWW(GameController.GetBaseUrl() + "getAdvertisement.php", f);
+
+		yield return w;
+		// Applied even if the request failed, so w.texture is shown however the download ended.
+		renderer.material.SetTexture("_MainTex", w.texture);
+		gameObject.GetComponent<MeshRenderer>().enabled = true;
+		yield return new WaitForSeconds(interval);
+		// An interval of 0 or less shows the advert once; each refresh starts a new coroutine.
+		if(interval > 0){
+			StartCoroutine(DownloadTexture());
+		}
+	}
+}
