@@ -1,0 +1,1 @@
+1_Voorrangsregels.unity3d:free:1:1:Drie vragen over voorrang:;2_Verkeersborden.unity3d:paid:2:1:Vragen over verkeersborden:pack2_product;3_Snelweg.unity3d:soon:3:1:Binnenkort:soonBinnenkort beschikbaar

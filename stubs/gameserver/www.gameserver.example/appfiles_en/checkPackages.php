@@ -1,0 +1,1 @@
+1_Voorrangsregels.unity3d:free:1:1:Three questions on right of way:;2_Verkeersborden.unity3d:paid:2:1:Questions on road signs:pack2_product;3_Snelweg.unity3d:soon:3:1:Coming soon:soonComing soon

@@ -1,0 +1,1 @@
+De server is in onderhoud. Probeer het later opnieuw.
