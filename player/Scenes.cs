@@ -109,7 +109,7 @@ public static class Scenes {
 		AdvertisementTextureController advertTexture = advert.AddComponent<AdvertisementTextureController>();
 		advertTexture.advertisementID = 1;
 		advertTexture.interval = 30;
-		Make("Background").AddComponent<ParalaxEffect>().factor = new Vector3(10, 10, 0);
+		Make("MenuBackground").AddComponent<ParalaxEffect>().factor = new Vector3(10, 10, 0);
 	}
 
 	static void PackageSelect() {

@@ -397,7 +397,7 @@ public class GameController {
 				
 				
 
-				if(LoadSitationValues.currentQuestion < GetAnswerLogPackId(LoadSitationValues.packageId).loggedAnswers.Count){
+				if(LoadSitationValues.currentQuestion <= GetAnswerLogPackId(LoadSitationValues.packageId).loggedAnswers.Count){
 					if(GetAnswerLogPackId(LoadSitationValues.packageId).loggedAnswers[LoadSitationValues.currentQuestion-1].correct){
 						LoadSitationWithAnswers(previousQuestion);
 					return;

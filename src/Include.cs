@@ -14,6 +14,7 @@ public class Include : MonoBehaviour {
 		if(!settings.async && !settings.additive){ Application.LoadLevel( sceneName ); }
 		else if(!settings.async && settings.additive){ Application.LoadLevelAdditive( sceneName ); }
 		else if(settings.async && settings.additive){ Application.LoadLevelAdditiveAsync( sceneName ); }
+		else if(settings.async && !settings.additive){ Application.LoadLevelAsync( sceneName ); }
 
 		if(settings.destroyAfterLoad){
 			Destroy( gameObject );
