@@ -136,6 +136,8 @@ namespace UnityEngine {
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
 	}
 	public class AsyncOperation : YieldInstruction {
+		internal string scene;
+		internal bool additive;
 		public bool isDone { get; internal set; }
 	}
 	public class Coroutine : YieldInstruction {
@@ -154,8 +156,7 @@ namespace UnityEngine {
 		internal static HashSet<string> bundleScenes = new HashSet<string>();
 		public static readonly List<string> log = new List<string>();
 		static Dictionary<string, Action> scenes = new Dictionary<string, Action>();
-		static List<KeyValuePair<string, bool>> loads = new List<KeyValuePair<string, bool>>();
-		static List<AsyncOperation> loadOperations = new List<AsyncOperation>();
+		static List<AsyncOperation> loads = new List<AsyncOperation>();
 		static List<Coroutine> coroutines = new List<Coroutine>();
 		static Dictionary<string, MethodInfo[]> methods = new Dictionary<string, MethodInfo[]>();
 		static List<Component> building;
@@ -163,7 +164,7 @@ namespace UnityEngine {
 
 		public static void Reset() {
 			foreach (GameObject o in objects.ToArray()) Remove(o);
-			destroyQueue.Clear(); bundleScenes.Clear(); log.Clear(); scenes.Clear(); loads.Clear(); loadOperations.Clear(); coroutines.Clear();
+			destroyQueue.Clear(); bundleScenes.Clear(); log.Clear(); scenes.Clear(); loads.Clear(); coroutines.Clear();
 			WWW.pending.Clear(); Caching.CleanCache(); PlayerPrefs.DeleteAll(); GUI.drawn.Clear();
 			Time.time = Time.timeSinceLevelLoad = Time.deltaTime = 0;
 			Application.isPlaying = true;
@@ -193,12 +194,11 @@ namespace UnityEngine {
 			Time.deltaTime = deltaTime;
 			Time.time += deltaTime;
 			Time.timeSinceLevelLoad += deltaTime;
-			KeyValuePair<string, bool>[] due = loads.ToArray();
-			AsyncOperation[] operations = loadOperations.ToArray();
-			loads.Clear(); loadOperations.Clear();
-			for (int i = 0; i < due.Length; i++) {
-				Load(due[i].Key, due[i].Value);
-				operations[i].isDone = true;
+			AsyncOperation[] due = loads.ToArray();
+			loads.Clear();
+			foreach (AsyncOperation load in due) {
+				Load(load.scene, load.additive);
+				load.isDone = true;
 			}
 			foreach (MonoBehaviour b in Behaviours()) if (!b.started) { b.started = true; Call(b, "Start", null); }
 			foreach (MonoBehaviour b in Behaviours()) if (b.started) Call(b, "Update", null);
@@ -219,9 +219,8 @@ namespace UnityEngine {
 		}
 
 		internal static AsyncOperation QueueLoad(string name, bool additive) {
-			AsyncOperation operation = new AsyncOperation();
-			loads.Add(new KeyValuePair<string, bool>(name, additive));
-			loadOperations.Add(operation);
+			AsyncOperation operation = new AsyncOperation { scene = name, additive = additive };
+			loads.Add(operation);
 			return operation;
 		}
 
