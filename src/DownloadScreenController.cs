@@ -39,10 +39,13 @@ public class DownloadScreenController : MonoBehaviour {
 		yield return assetBundleDownload;
 		yield return packageQuestionsXMLDownload;
 		
-		// Errors and an invalid bundle are only logged; the flow still goes on to
-		// DownloadCompleted.
+		// A download error opens the error popup and closes this screen over the package list; an
+		// invalid bundle is only logged, and the flow still goes on to DownloadCompleted.
 		if(!string.IsNullOrEmpty(assetBundleDownload.error)){
 				GameController.Log("Package Downloader", "AssetBundle is not available!");
+				GameController.OpenPopup("Oops! Er is iets fout gegaan...","Ga door");
+				Destroy(gameObject);
+				yield break;
 		}
 		
 		while (!assetBundleDownload.isDone) {
@@ -54,10 +57,14 @@ public class DownloadScreenController : MonoBehaviour {
 		}
 
 		// Without a download error the XML is parsed and useXML is set, so GameController knows
-		// whether pack questions exist.
+		// whether pack questions exist; malformed XML counts as none.
 		if (packageQuestionsXMLDownload.error == null) {
-			GameController.DownloadAssetBundleValues.packageQuestionsXML.LoadXml(packageQuestionsXMLDownload.text);
-			GameController.DownloadAssetBundleValues.useXML = true;
+			try {
+				GameController.DownloadAssetBundleValues.packageQuestionsXML.LoadXml(packageQuestionsXMLDownload.text);
+				GameController.DownloadAssetBundleValues.useXML = true;
+			} catch (System.Xml.XmlException) {
+				GameController.DownloadAssetBundleValues.useXML = false;
+			}
 		}
 		else{
 			GameController.DownloadAssetBundleValues.useXML = false;

@@ -27,6 +27,7 @@ public class IncludeFromUrl : MonoBehaviour {
 
 			if(download.error != null){
 				Debug.LogError( download.error );
+				yield break;
 			}
 
 			bundle = download.assetBundle;

@@ -261,6 +261,8 @@ namespace UnityEngine {
 			} else if (component != null) {
 				component.destroyed = true;
 				component.gameObject.components.Remove(component);
+			} else {
+				o.destroyed = true;
 			}
 		}
 

@@ -10,7 +10,7 @@ using System.Threading.Tasks;
 
 namespace UnityEngine {
 
-	public class WWW : YieldInstruction {
+	public class WWW : YieldInstruction, IDisposable {
 		static readonly HttpClient client = new HttpClient();
 		internal static List<WWW> pending = new List<WWW>();
 		byte[] data = new byte[0];
@@ -45,6 +45,7 @@ namespace UnityEngine {
 		public byte[] bytes { get { return data; } }
 		public string text { get { return Encoding.UTF8.GetString(data); } }
 		public Texture2D texture { get { return new Texture2D { bytes = data }; } }
+		public void Dispose() { data = new byte[0]; }
 		public AssetBundle assetBundle {
 			get {
 				if (!done || failure != null) return null;

@@ -100,6 +100,7 @@ public class ComponentTests : GameTest {
 		Scenes.Run(30);
 		Scenes.Settle();
 		Assert.NotSame(shown, advert.material.textures["_MainTex"]);
+		Assert.True(shown == null);
 	}
 
 	[Fact]

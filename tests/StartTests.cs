@@ -150,6 +150,17 @@ public class StartTests : GameTest {
 	}
 
 	[Fact]
+	public void J7_a_failed_download_opens_the_oops_popup_over_the_package_list() {
+		Boot();
+		Go("PackageSelect");
+		GameController.DownloadAssetBundle("http://downloads.example/GameServer/AppPackages/Missing.unity3d", "http://downloads.example/Missing.xml", 1, 1);
+		Scenes.Settle();
+		Assert.Equal("Oops! Er is iets fout gegaan...", Text("Label_Message"));
+		Assert.Null(Find("DownloadScreen"));
+		Assert.Equal("PackageSelect", Level);
+	}
+
+	[Fact]
 	public void J8_the_first_click_highlights_the_second_logs_and_scores_the_answer_and_the_next_question_follows() {
 		Download();
 		Click("Button_B");
