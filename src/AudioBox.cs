@@ -35,7 +35,6 @@ public class AudioBox : MonoBehaviour
 	void Awake()
 	{
 		audioBoxInstance = this;
-		audioBoxInstance = this;
 		// Each entry gets its own hidden AudioSource here, so list order and count at Awake fix
 		// what each index and name reaches.
 		for (var i = 0; i < audioClips.Count; i++) {

@@ -7,7 +7,7 @@ public class BlinkerController : MonoBehaviour {
 	public void Start () {
 		// Blinks forever while the component lives, with one new coroutine per cycle; needs
 		// QuestionScreenController.instance set.
-		if(gameObject.activeSelf == true){
+		if(gameObject.activeSelf){
 			StartCoroutine(BlinkTimer());
 		}
 	}

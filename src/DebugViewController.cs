@@ -52,12 +52,12 @@ public class DebugViewController : MonoBehaviour {
 				if (entry.type == LogType.Error) {
 					// Newlines become spaces so each entry fills one wrapped block, separated by a
 					// blank line.
-					content += "ERROR ----> " + entry.message.Replace(System.Environment.NewLine, " ") + string.Empty;
+					content += "ERROR ----> " + entry.message.Replace(System.Environment.NewLine, " ");
 				}
 				else {
-					content += entry.message.Replace(System.Environment.NewLine, " ") + string.Empty;
+					content += entry.message.Replace(System.Environment.NewLine, " ");
 				}
-				contentBlack += entry.message.Replace(System.Environment.NewLine, " ") + string.Empty;
+				contentBlack += entry.message.Replace(System.Environment.NewLine, " ");
 				content += "\n\n";
 				complete += "\n\n";
 				errors += "\n\n";

@@ -103,12 +103,12 @@ public class PackageScreenController : MonoBehaviour {
 			
 				downloadBundleScript.productver = int.Parse (serverPackage[3]);
 
-				downloadBundleScript.info = ""+serverPackage[4];
+				downloadBundleScript.info = serverPackage[4];
 
 				downloadBundleScript.productid = ""+serverPackage[5];
 
 				if(PlayerPrefs.HasKey("detailmode") && PlayerPrefs.GetInt("detailmode") == 1){
-					downloadBundleScript.info = "Server ID : "+packIDResult+"\nPack Verion : "+downloadBundleScript.productver+"";
+					downloadBundleScript.info = "Server ID : "+packIDResult+"\nPack Verion : "+downloadBundleScript.productver;
 				}
 
 			
