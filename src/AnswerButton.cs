@@ -61,12 +61,12 @@ public class AnswerButton : MonoBehaviour {
 			a.confirming = false;
 			b.confirming = false;
 			c.confirming = false;
-			a.GetComponentInChildren<UISprite>().color = new Color (1f, 1f, 1f, 1f);
-			b.GetComponentInChildren<UISprite>().color = new Color (1f, 1f, 1f, 1f);
+			a.GetComponentInChildren<UISprite>().color = Color.white;
+			b.GetComponentInChildren<UISprite>().color = Color.white;
 			// Only c is null-checked, so a two-answer question can have c without a sprite; a and
 			// b must always have one.
 			if(c.GetComponentInChildren<UISprite>() != null) {
-				c.GetComponentInChildren<UISprite>().color = new Color (1f, 1f, 1f, 1f);
+				c.GetComponentInChildren<UISprite>().color = Color.white;
 			}
 			// Reached with confirming still set only when this click just submitted; otherwise
 			// this button becomes the highlighted one.
