@@ -652,15 +652,15 @@ public class GameController {
 
 	// This function gives a log with the given message.
 	
-	public static void Log(string a){
+	public static void Log(string message){
 		
-		GameController.Log ("Game Controller",a);
+		GameController.Log ("Game Controller",message);
 		
 	}
 	
-	public static void Log(string a, string b){
+	public static void Log(string source, string message){
 		
-		Debug.Log ("<b>"+a+":</b>\n " + b);
+		Debug.Log ("<b>"+source+":</b>\n " + message);
 		
 	}
 
