@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Xml;
 
-	/* This is the script that manageges the question screen.
+	/* This is the script that manages the question screen.
 	 * It loads the situation of the current question and fills in
 	 * the question and its answers from the questions of the package.
 	 */ 
