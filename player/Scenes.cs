@@ -45,8 +45,10 @@ public static class Scenes {
 		}
 	}
 
+	// While a load or download is pending a frame takes its real length, so game time does not outrun a
+	// download: the Dominos screen's bundle must arrive before that screen is destroyed.
 	static void Frame() {
-		if (Engine.Busy) Thread.Sleep(2);
+		if (Engine.Busy) Thread.Sleep((int)(frameLength * 1000));
 		Engine.Frame(frameLength);
 	}
 
