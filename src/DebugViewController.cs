@@ -28,7 +28,7 @@ public class DebugViewController : MonoBehaviour {
 	public void Start () {
 		instance = this;
 		// Every log message from then on is routed through LogCatcher.
-		Application.RegisterLogCallback(new Application.LogCallback(LogCatcher));
+		Application.RegisterLogCallback(LogCatcher);
 	}
 	
 	public void OnGUI () {
